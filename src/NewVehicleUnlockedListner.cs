@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class NewVehicleUnlockedListner : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void OnClickCross()
+	{
+		// The state change is made before destroying this popup.
+		SingeltonBase<GameManager>.Instance.ChangeState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+        Destroy(this.gameObject);
+	}
+}
