@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The traffic cap.
+/// </summary>
+public class AIContoller : MonoBehaviour
+{
+    public int maxVehicles;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The gameplay HUD.
+/// </summary>
+public class HUDMenuEventListner : MonoBehaviour
+{
+}
