@@ -50,13 +50,16 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 
         /// <summary>Active objects only.</summary>
-        public static T FindObjectOfType<T>() where T : Object
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+
+        static IEnumerable<Object> FindObjectsOfType(Type type)
         {
-            foreach (GameObject g in Engine.objects.ToList())
-                if (g.activeInHierarchy)
-                    foreach (Component c in g.components)
-                        if (c is T found) return found;
-            return null;
+            return Engine.objects.Where(g => g.activeInHierarchy).ToList()
+                .SelectMany(g => g.components).Where(type.IsInstanceOfType).ToList();
         }
     }
 
