@@ -109,9 +109,6 @@ public class GameplayScript : MonoBehaviour {
             playerVehicle.GetComponent<Rigidbody>().isKinematic = false;
         }
         notificationHandle.timeLevelStart = false;
-        notificationHandle.Timer.SetActive(false);
-
-        notificationHandle.Timer.SetActive(false);
         notificationHandle.instructionsButton.SetActive(false);
 
 		// Stars are stored at index currentLevel - 1. Levels 1 to 8 always get 3.
@@ -263,6 +260,7 @@ public class GameplayScript : MonoBehaviour {
 			break;
 		}
 
+		notificationHandle.Timer.SetActive(false);
 		SingeltonBase<SubMenusManager>.Instance.DisableHud ();
 
         // Stars are saved before ChangeState, so they are persisted before the result screen takes

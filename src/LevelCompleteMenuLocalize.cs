@@ -91,13 +91,13 @@ public class LevelCompleteMenuLocalize : MonoBehaviour {
             }
         }
 
+        // Track Game Analytics Progression Event for the level just finished
+        SingeltonBase<GAManager>.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete, "indoor", "LevelComplete", "Level" + UserPrefs.currentLevel, UserPrefs.starsAgainstLevel[UserPrefs.currentLevel - 1]);
+
         // Must run after the stars are read, since they are indexed by the level just finished. On
         // level 24 the counter stays put.
         if (UserPrefs.currentLevel != 24)
             UserPrefs.currentLevel++;
-
-        // Track Game Analytics Progression Event 
-        SingeltonBase<GAManager>.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete, "indoor", "LevelComplete", "Level" + UserPrefs.currentLevel, UserPrefs.starsAgainstLevel[UserPrefs.currentLevel - 1]);
         
         SingeltonBase<SubMenusManager>.Instance.DisableHud();
         // Persists the advanced level so it survives leaving from this screen.

@@ -43,9 +43,9 @@ public class NotificationsHandler : MonoBehaviour
 			// The timer only counts down while timeLevelStart is true; car levels set it false and
 			// GameControl.carTimeStarter is left to start it.
 			time = time - Time.deltaTime;
-			// Minutes are floored and seconds are the float remainder, so time = 75.4 shows "1 :
-			// 15".
-			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), (time % 60));
+			// Minutes and seconds are both floored, so time = 75.4 shows "1 : 15" and 119.9 shows
+			// "1 : 59".
+			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), Mathf.Floor (time % 60));
 		}
 		// Fails only once: levelCrashed is set in the same frame, so DoFail is scheduled a single
 		// time, four seconds later, and never after the level has completed.
@@ -154,7 +154,7 @@ public class NotificationsHandler : MonoBehaviour
 			timeLevelStart = false;
 			GameControl.carTimeStarter = true;
 			// The label is written here because Update only refreshes it while the countdown runs.
-			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), (time % 60));
+			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), Mathf.Floor (time % 60));
 			break;
 		case 11:
 			//Find the motorcycle to snatch
@@ -186,7 +186,7 @@ public class NotificationsHandler : MonoBehaviour
 			time = 120;
 			timeLevelStart = false;
 			GameControl.carTimeStarter = true;
-            timetext.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), (time % 60));
+            timetext.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), Mathf.Floor (time % 60));
 			break;
 
 		case 13:
@@ -219,7 +219,7 @@ public class NotificationsHandler : MonoBehaviour
 			time = 150;
 			timeLevelStart = false;
 			GameControl.carTimeStarter = true;
-			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), (time % 60));
+			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), Mathf.Floor (time % 60));
 			break;
 		case 15:
 			// Kill 3 gangsters
@@ -249,7 +249,7 @@ public class NotificationsHandler : MonoBehaviour
 			time = 150;
 			timeLevelStart = false;
 			GameControl.carTimeStarter = true;
-			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), (time % 60));
+			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), Mathf.Floor (time % 60));
 			break;
 		case 17:
 			levelStartMessage.text = "Kill Area Gangster Before He Enters In Building.";
@@ -281,7 +281,7 @@ public class NotificationsHandler : MonoBehaviour
 			time = 150;
 			timeLevelStart = false;
 			GameControl.carTimeStarter = true;
-			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), (time % 60));
+			timetext.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), Mathf.Floor (time % 60));
 			break;
 		}
 		// The message closes itself after ten seconds and the instructions button then lets the

@@ -105,9 +105,9 @@ public class OutOfTimeEventListner : MonoBehaviour {
 
 	public void purchaseFuel(int price, int fuel)
     {
-        // Strictly greater, so a balance exactly equal to the price is not enough. On failure it
-        // starts the smallest coin pack purchase instead.
-        if(UserPrefs.totalCoins > price)
+        // A balance equal to the price is enough. On failure it starts the smallest coin pack
+        // purchase instead.
+        if(UserPrefs.totalCoins >= price)
         {
             // The event id carries the price and level, e.g.
             // "CoinCons:LevelTimeUp:Boost:tb150:Lvl#7".
