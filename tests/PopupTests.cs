@@ -143,8 +143,8 @@ public class PopupTests : GameTest
     [Fact]
     public void NewVehicleNoticeCrossGoesBackAndCloses()
     {
-        Run("play 3", "state NEWVEHICLEUNLOCKED", "click NewVehicleUnlockedListner OnClickCross");
-        Assert.Equal(State.GAMEPLAY, Manager.GetCurrentGameState());
+        Run("state STORE", "state NEWVEHICLEUNLOCKED", "click NewVehicleUnlockedListner OnClickCross");
+        Assert.Equal(State.STORE, Manager.GetCurrentGameState());
         Assert.True(Find<NewVehicleUnlockedListner>() == null);
     }
 }
