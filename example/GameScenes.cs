@@ -100,7 +100,7 @@ public static class GameScenes
         CarouselEventListenerNew carousel = Add<CarouselEventListenerNew>("CarouselMenu", null, true, "CarouselMenu");
         carousel.lockOverlays = new GameObject[3];
         for (int i = 0; i < carousel.lockOverlays.Length; i++)
-            carousel.lockOverlays[i] = Make("Episode" + (i + 1) + "Lock", carousel.transform, i + 1 > UserPrefs.unlockedEpisodeNumber);
+            carousel.lockOverlays[i] = Make("Episode" + (i + 1) + "Lock", carousel.transform, i > 0);
     }
 
     public static void BuildMenus()

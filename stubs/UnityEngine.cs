@@ -69,7 +69,6 @@ namespace UnityEngine
         internal bool active = true, keptOnLoad, isAsset;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -830,7 +829,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the named method, private ones too; an exception is logged, as Unity does.</summary>
-        public static void Send(Component target, string methodName, params object[] args)
+        internal static void Send(Component target, string methodName, params object[] args)
         {
             Type type = target.GetType();
             if (!methods.TryGetValue((type, methodName, args.Length), out MethodInfo method))
