@@ -54,10 +54,12 @@ public static class GameHost
                 Touch(words);
                 break;
             default:
-                if (words[0] == "show")
+                if (words[0] == "show" && words.Length > 1)
+                    ShowObjects(words[1]);
+                else if (words[0] == "show")
                     Show();
                 else
-                    Console.WriteLine("commands: play N, load SCENE, wait S, click Component method, state NAME, enter|exit|hit Object Other, select Object, show");
+                    Console.WriteLine("commands: play N, load SCENE, wait S, click Component method, state NAME, enter|exit|hit Object Other, select Object, show [NAME]");
                 return;
         }
         Engine.Flush();
@@ -118,8 +120,26 @@ public static class GameHost
             Console.WriteLine("countdown " + notifications.time.ToString("0.0") + " s, " + (notifications.timeLevelStart ? "running" : "standing") + ", label \"" + notifications.timetext.text + "\"");
         GameObject screen = manager.currentPopUp;
         Console.WriteLine("screen " + (screen ? screen.name + " showing " + string.Join(" ", screen.GetComponentsInChildren<Transform>()
-            .Where(t => t != screen.transform && t.GetComponent<UILabel>() == null && t.parent == screen.transform).Select(t => t.name)) : "none"));
+            .Where(t => t != screen.transform && t.GetComponent<UILabel>() == null && t.parent == screen.transform).Select(Sprite)) : "none"));
         foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.text != ""))
             Console.WriteLine("  " + label.name + ": \"" + label.text + "\"");
+    }
+
+    /// <summary>A shown object's name, with the sprite it or a child of it shows.</summary>
+    static string Sprite(Transform shown)
+    {
+        UISprite sprite = shown.GetComponentInChildren<UISprite>();
+        return shown.name + (sprite == null ? "" : " (" + sprite.spriteName + ")");
+    }
+
+    /// <summary>What the renderer would show of each object of that name, active or not.</summary>
+    static void ShowObjects(string name)
+    {
+        GameObject[] found = Engine.objects.Where(g => g.name == name).ToArray();
+        if (found.Length == 0)
+            Console.WriteLine("no object named " + name);
+        foreach (GameObject g in found)
+            Console.WriteLine(name + ": " + (g.activeInHierarchy ? "active" : "inactive") + ", at " + g.transform.position + ", facing "
+                + g.transform.rotation.eulerAngles + ", parent " + (g.transform.parent == null ? "none" : g.transform.parent.name));
     }
 }

@@ -230,10 +230,15 @@ public static class GameScenes
         }
 
         BuildCarousel();
-        Add<LookAtTarget>("LookAtTarget").target = car.transform;
+        // Both stand apart from the car, the one to turn towards it, the other to draw a line to it.
+        LookAtTarget look = Add<LookAtTarget>("LookAtTarget");
+        look.target = car.transform;
+        look.transform.position = new Vector3(-10, 0, 0);
         Add<BoxGizmo>("BoxGizmo");
         Add<CameraFrustrum>("CameraFrustrum");
-        Add<LineGizmo>("LineGizmo").target = car.transform;
+        LineGizmo line = Add<LineGizmo>("LineGizmo");
+        line.target = car.transform;
+        line.transform.position = new Vector3(0, 0, -20);
         Add<RayGizmo>("RayGizmo");
         Add<SphereGizmo>("SphereGizmo");
         Add<HealthCube>("HealthCube").gameObject.AddComponent<Collider>();

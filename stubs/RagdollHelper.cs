@@ -1,5 +1,5 @@
 // Stand-in for the ragdoll helper: ragdolled switches the Animator off and the child Rigidbodies
-// to physics, and back.
+// to physics, and back, and prints it.
 using UnityEngine;
 
 public class RagdollHelper : MonoBehaviour
@@ -14,6 +14,7 @@ public class RagdollHelper : MonoBehaviour
             isRagdolled = value;
             GetComponent<Animator>().enabled = !value;
             foreach (Rigidbody body in GetComponentsInChildren<Rigidbody>()) body.isKinematic = !value;
+            Debug.Log("[ragdoll] " + name + (value ? " ragdolled" : " not ragdolled"));
         }
     }
 }

@@ -575,7 +575,8 @@ namespace UnityEngine
     public static class Engine
     {
         public const float step = 0.02f;
-        internal static readonly List<GameObject> objects = new List<GameObject>();
+        /// <summary>Every object in the scene, active or not.</summary>
+        public static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static readonly List<Timed> timed = new List<Timed>();
         internal static readonly List<string> sceneNames = new List<string>();

@@ -130,7 +130,7 @@ public class WorldTests : GameTest
         Assert.Equal(new[]
         {
             "cube at (0.0, 0.0, 0.0) size (1.0, 1.0, 1.0)", "frustum at (0.0, 0.0, 0.0) fov 1 range 0 to 2 aspect 1",
-            "line from (0.0, 0.0, 0.0) to (0.0, 0.0, 0.0)", "ray from (0.0, 0.0, 0.0) direction (0.0, 0.0, 2.0)",
+            "line from (0.0, 0.0, -20.0) to (0.0, 0.0, 0.0)", "ray from (0.0, 0.0, 0.0) direction (0.0, 0.0, 2.0)",
             "sphere at (0.0, 0.0, 0.0) radius 1"
         }, Gizmos.drawn);
     }
