@@ -53,10 +53,11 @@ public static class GameHost
             case "select":
                 Touch(words);
                 break;
+            case "show":
+                ShowObjects(words[1]);
+                return;
             default:
-                if (words[0] == "show" && words.Length > 1)
-                    ShowObjects(words[1]);
-                else if (words[0] == "show")
+                if (words[0] == "show")
                     Show();
                 else
                     Console.WriteLine("commands: play N, load SCENE, wait S, click Component method, state NAME, enter|exit|hit Object Other, select Object, show [NAME]");
