@@ -55,8 +55,9 @@ public class LevelBuyCoinListener : MonoBehaviour {
         }
         else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.VEHICLESELECTIONMENU)
         {
-            // From menu screens the popup's host menu is destroyed by its own tag instead of the
-            // LevelBuyCoin object, before the store opens.
+            // From the vehicle menu the popup's host menu is destroyed by its own tag instead of
+            // the LevelBuyCoin object, before the store opens; the episode and mode menus below
+            // destroy both.
             Destroy(GameObject.FindGameObjectWithTag("VehicleSelectionMenu"));
             Resources.UnloadUnusedAssets();
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
@@ -64,6 +65,7 @@ public class LevelBuyCoinListener : MonoBehaviour {
         }
         else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.EPISODEMENU)
         {
+            Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
             Destroy(GameObject.FindGameObjectWithTag("EpisodeMenu"));
             Resources.UnloadUnusedAssets();
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
@@ -71,6 +73,7 @@ public class LevelBuyCoinListener : MonoBehaviour {
         }
         else if(SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.MODESELECTIONMENU)
         {
+            Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
             Destroy(GameObject.FindGameObjectWithTag("ModeSelectionMenu"));
             Resources.UnloadUnusedAssets();
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MODESELECTIONMENU);

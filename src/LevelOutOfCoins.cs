@@ -69,6 +69,7 @@ public class LevelOutOfCoins : MonoBehaviour {
         }
         else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.EPISODEMENU)
         {
+            Destroy(this.gameObject);
             Destroy(GameObject.FindGameObjectWithTag("EpisodeMenu"));
             Resources.UnloadUnusedAssets();
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
@@ -76,6 +77,7 @@ public class LevelOutOfCoins : MonoBehaviour {
         }
         else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.MODESELECTIONMENU)
         {
+            Destroy(this.gameObject);
             Destroy(GameObject.FindGameObjectWithTag("ModeSelectionMenu"));
             Resources.UnloadUnusedAssets();
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MODESELECTIONMENU);

@@ -63,6 +63,8 @@ public class LevelsManager : MonoBehaviour
         // level. With currentEpisode 2 and currentLevel 5, the names sent are "Episode2" and
         // "Level5".
         SingeltonBase<GAManager>.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start, "LevelStart", "Episode" + UserPrefs.currentEpisode, "Level" + UserPrefs.currentLevel, 0);
+        // A phone button still pending from the level set up before is cancelled.
+        CancelInvoke("ShowPhoneSymbol");
         // Only levels 1 to 18 have settings. For any other level number, the view distance,
         // traffic and pedestrian state left over from earlier stay as they were. The analytics
         // event and the camera listener are still applied, because they sit outside the switch.

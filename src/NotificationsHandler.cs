@@ -53,12 +53,13 @@ public class NotificationsHandler : MonoBehaviour
 			timetext.text = "0 : 0";
 			Invoke ("DoFail", 4.0f);
 			levelCrashed = true;
-		} else if (levelCrashed)
+		} else if (levelCrashed && SingeltonBase<GameManager>.Instance.GetCurrentGameState () != GameManager.GameState.LEVELCOMPLETE)
             timetext.text = "0:00";
 
         else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.LEVELCOMPLETE) {
-			// On completion the countdown is stopped and levelCrashed cleared, so a timer that
-			// would have run out after completion cannot fail the level.
+			// On completion the countdown is stopped, levelCrashed cleared and a pending DoFail
+			// cancelled, so a timer that ran out shortly before completion cannot fail the level.
+			CancelInvoke ("DoFail");
 			timeLevelStart = false;
 			levelCrashed = false;
 			timetext.text = "0:00";
@@ -350,11 +351,11 @@ public class NotificationsHandler : MonoBehaviour
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.FREECOINS);
             UnityAdsHelper.isRewardedAd = true;
             UnityAdsHelper.ShowAd("rewardedVideo");
+            Invoke("EnableAdShow", 10.0f);
         }
-        // Set even when no ad was shown, so repeated presses keep pushing the re-enable back by
-        // only one pending Invoke each.
+        // Set even when no ad was shown; only the press that showed the ad schedules the
+        // re-enable, ten seconds later.
         enableAd = false;
-        Invoke("EnableAdShow", 10.0f);
     }
     void EnableAdShow(){
         enableAd = true;

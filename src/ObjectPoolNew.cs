@@ -65,7 +65,7 @@ public class ObjectPoolNew : MonoBehaviour
 					return pooledObject;
 				} else if (!onlyPooled) {
 					Debug.Log ("Not Pooled.......");
-					return Instantiate (objectPrefabs [i]) as GameObject;
+					return Instantiate (objectPrefabs [i], position, objectPrefabs [i].transform.rotation) as GameObject;
 				}
 
 				break;

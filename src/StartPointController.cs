@@ -48,9 +48,9 @@ public class StartPointController : MonoBehaviour
                     SingeltonBase<GamePlayController>.Instance.gameControl.getOutVehicle.SetActive(false);
 				}
 			}
-			// Any other level completes when a vehicle reaches "Destination"; levels 3 and 7 are
-			// excluded, and this runs after the level branches above.
-			if (gameObject.name.Equals ("Destination") && (UserPrefs.currentLevel != 3) && (UserPrefs.currentLevel != 7)) {
+			// Any other level completes when a vehicle reaches "Destination"; levels 3, 7 and 13
+			// are excluded, and this runs after the level branches above.
+			if (gameObject.name.Equals ("Destination") && (UserPrefs.currentLevel != 3) && (UserPrefs.currentLevel != 7) && (UserPrefs.currentLevel != 13)) {
                 SingeltonBase<GamePlayController>.Instance.arrow.SetActive(false);
 				if (GameObject.Find ("Destination") != null)
 					GameObject.Find ("Destination").SetActive (false);

@@ -49,6 +49,14 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            GameObject copy = (GameObject)Engine.Clone(original);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
+            return copy;
+        }
+
         /// <summary>Active objects only.</summary>
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
@@ -199,6 +207,12 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             Engine.timed.Add(new Engine.Timed { owner = this, method = methodName, due = Time.time + time });
+        }
+
+        /// <summary>Drops this behaviour's pending Invoke calls of the method.</summary>
+        public void CancelInvoke(string methodName)
+        {
+            Engine.timed.RemoveAll(t => t.owner == this && t.method == methodName);
         }
 
         /// <summary>Runs to the first yield now; stops when the object is deactivated or destroyed.</summary>
@@ -635,7 +649,7 @@ namespace UnityEngine
                 if (b.started && IsRunning(b)) Send(b, "Update");
             foreach (Timed t in timed.Where(t => t.due <= Time.time).OrderBy(t => t.due).ToList())
             {
-                timed.Remove(t);
+                if (!timed.Remove(t)) continue;
                 if (!Object.Alive(t.owner)) continue;
                 if (t.routine == null) Send(t.owner, t.method);
                 else if (t.owner.gameObject.activeInHierarchy) Resume(t);

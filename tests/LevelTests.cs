@@ -69,6 +69,12 @@ public class LevelTests : GameTest
         Assert.False(Notifications.timeLevelStart);
         Assert.False(Notifications.Timer.activeSelf);
         Assert.DoesNotContain(GameAnalytics.sent, e => e.StartsWith("Fail"));
+        // Completed two seconds after the countdown ran out: the pending fail is dropped.
+        Run("play 9", "click NotificationsHandler ShowLevelStartMessage");
+        Notifications.time = 2f;
+        Run("enter Destination Player", "wait 8");
+        Assert.Equal(State.LEVELCOMPLETE, Manager.GetCurrentGameState());
+        Assert.DoesNotContain(GameAnalytics.sent, e => e.StartsWith("Fail"));
     }
 
     [Fact]
@@ -119,6 +125,14 @@ public class LevelTests : GameTest
         Run("enter Destination Player", "wait 5.1");
         Assert.False(Controller.tutorialManger.npcs[0].GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled);
         Assert.Equal(State.LEVELCOMPLETE, Manager.GetCurrentGameState());
+    }
+
+    [Fact]
+    public void DrivingToTheDestinationOfLevelThirteenCompletesItOnce()
+    {
+        Run("play 13", "click GameControl GetInVehicle", "enter Destination Car", "wait 6");
+        Assert.Equal(State.LEVELCOMPLETE, Manager.GetCurrentGameState());
+        Assert.Single(GameAnalytics.sent, e => e.StartsWith("Complete LevelComplete"));
     }
 
     [Fact]

@@ -97,12 +97,15 @@ public class PopupTests : GameTest
     {
         Run("load MenusScene", "state EPISODEMENU", "state LEVELBUYCOIN", "click LevelBuyCoinListener YesBtnOnBuyCoinClicked");
         Assert.True(GameObject.FindGameObjectWithTag("EpisodeMenu") == null);
+        Assert.True(GameObject.FindGameObjectWithTag("LevelBuyCoin") == null);
         Assert.Equal(State.STORE, Manager.GetCurrentGameState());
         Assert.Equal(State.EPISODEMENU, Manager.GetPreviousGameState());
         Run("state VEHICLESELECTIONMENU", "state LEVELOUTOFCOINS", "click LevelOutOfCoins StoreButton");
         Assert.NotNull(GameObject.FindGameObjectWithTag("VehicleSelectionMenu"));
         Assert.NotNull(Find<LevelOutOfCoins>());
         Assert.Equal(State.VEHICLESELECTIONMENU, Manager.GetPreviousGameState());
+        Run("state MODESELECTIONMENU", "state LEVELOUTOFCOINS", "click LevelOutOfCoins StoreButton");
+        Assert.True(Find<LevelOutOfCoins>() == null);
     }
 
     [Fact]

@@ -82,7 +82,8 @@ public class WorldTests : GameTest
         Assert.Null(pool.GetObjectForType("C", false, Vector3.zero));
         pool.GetObjectForType("A", true, Vector3.zero);
         Assert.Null(pool.GetObjectForType("A", true, Vector3.zero));
-        GameObject extra = pool.GetObjectForType("A", false, Vector3.zero);
+        GameObject extra = pool.GetObjectForType("A", false, new Vector3(5, 0, 5));
+        Assert.Equal(5f, extra.transform.position.x);
         pool.PoolObject(extra);
         Assert.True(extra.activeSelf);
     }
