@@ -38,7 +38,7 @@ public class PediController : MonoBehaviour
 			pediObjects [pedistrianCounter].GetComponent<PedistrianAI> ().direction = 1;
 			pediObjects [pedistrianCounter].GetComponent<PedistrianAI> ().SetAgentDestination (point.nextNode.gameObject);
 		}
-		pediObjects [pedistrianCounter].GetComponent<PedistrianAI> ().state = global::PedistrianAI.State.PATROL;
+		pediObjects [pedistrianCounter].GetComponent<PedistrianAI> ().state = PedistrianAI.State.PATROL;
 		pediObjects [pedistrianCounter].transform.position = point.gameObject.transform.position;
 		pediObjects [pedistrianCounter].transform.rotation = point.gameObject.transform.rotation;
 		pediObjects [pedistrianCounter].SetActive (true);

@@ -27,7 +27,6 @@ public class StartPointController : MonoBehaviour
 				// A parented player is still inside a vehicle, so they are taken out before the
 				// level ends.
 				if (SingeltonBase<GamePlayController>.Instance.player.transform.parent != null) {
-					GameObject playerVeh = SingeltonBase<GamePlayController>.Instance.player.transform.parent.gameObject;
                     SingeltonBase<GamePlayController>.Instance.tutorialManger.transform.root.GetComponent<GameControl>().GetOutVehicle();
 					SingeltonBase<GamePlayController>.Instance.player.transform.parent = null;
                     SingeltonBase<GamePlayController>.Instance.gameControl.getInVehicle.SetActive(false);
@@ -41,7 +40,6 @@ public class StartPointController : MonoBehaviour
 					SingeltonBase<GameManager>.Instance.gameplayScript.playerVehicle.GetComponent<Rigidbody> ().isKinematic = true;
 				}
 				if (SingeltonBase<GamePlayController>.Instance.player.transform.parent != null) {
-					GameObject playerVeh = SingeltonBase<GamePlayController>.Instance.player.transform.parent.gameObject;
                     SingeltonBase<GamePlayController>.Instance.tutorialManger.transform.root.GetComponent<GameControl>().GetOutVehicle();
 					SingeltonBase<GamePlayController>.Instance.player.transform.parent = null;
                     SingeltonBase<GamePlayController>.Instance.gameControl.getInVehicle.SetActive(false);
@@ -58,7 +56,6 @@ public class StartPointController : MonoBehaviour
 				// Unlike the checks above, this assumes playerVehicle is set.
 				SingeltonBase<GameManager>.Instance.gameplayScript.playerVehicle.GetComponent<Rigidbody> ().isKinematic = true;
 				if (SingeltonBase<GamePlayController>.Instance.player.transform.parent != null) {
-					GameObject playerVeh = SingeltonBase<GamePlayController>.Instance.player.transform.parent.gameObject;
                     SingeltonBase<GamePlayController>.Instance.tutorialManger.transform.root.GetComponent<GameControl>().GetOutVehicle();
 					SingeltonBase<GamePlayController>.Instance.player.transform.parent = null;
                     SingeltonBase<GamePlayController>.Instance.gameControl.getInVehicle.SetActive(false);
