@@ -30,7 +30,7 @@ public class NotificationsHandler : MonoBehaviour
 	{
         // The progress bar fills linearly with the level number over 18, so level 9 shows 9/18 =
         // 0.5 and level 18 a full bar.
-        SingeltonBase<GamePlayController>.Instance.tutorialManger.gameXP.fillAmount=(float)UserPrefs.currentLevel/18.0f;
+        SingeltonBase<GamePlayController>.Instance.tutorialManger.gameXP.fillAmount=UserPrefs.currentLevel/18.0f;
 		waitTime += Time.deltaTime;
 		// After 50 seconds the phone button is hidden and the level message shown; mesageShowed
 		// stops this from repeating every later frame.

@@ -33,7 +33,7 @@ public class ObjectPoolNew : MonoBehaviour
 				bufferAmount = defaultBufferAmount;
 
 			for (int n = 0; n < bufferAmount; n++) {
-				GameObject newObj = Instantiate (objPrefab) as GameObject;
+				GameObject newObj = Instantiate (objPrefab);
                 // The clone gets the prefab name without "(Clone)", because both lookups match
                 // objects to prefabs by name.
                 newObj.name = objPrefab.name;
@@ -65,7 +65,7 @@ public class ObjectPoolNew : MonoBehaviour
 					return pooledObject;
 				} else if (!onlyPooled) {
 					Debug.Log ("Not Pooled.......");
-					return Instantiate (objectPrefabs [i], position, objectPrefabs [i].transform.rotation) as GameObject;
+					return Instantiate (objectPrefabs [i], position, objectPrefabs [i].transform.rotation);
 				}
 
 				break;
