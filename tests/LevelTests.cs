@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using Xunit;
 using State = GameManager.GameState;
 
-/// <summary>J1 to J6: a level from its start to its result screens.</summary>
+/// <summary>A level from its start to its result screens.</summary>
 public class LevelTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using State = GameManager.GameState;
 
-/// <summary>J7 to J13: the pop-ups and where their buttons lead.</summary>
+/// <summary>The pop-ups and where their buttons lead.</summary>
 public class PopupTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J14 to J20: the level controller, traffic, pedestrians, NPCs and the small scripts.</summary>
+/// <summary>The level controller, traffic, pedestrians, NPCs and the small scripts.</summary>
 public class WorldTests : GameTest
 {
     static int Traffic()
